@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityStandardAssets.Effects
+{
+    public class ExplosivePhysics : MonoBehaviour
+    {
+		// the force of the explosion (which may be modified by distance)
+		public float explosionForce = 20f;
+
+        private IEnumerator Start()
+        {
+            // wait one frame because some explosions instantiate debris which should then
+            // be pushed by physics force
+            yield return null;
+			// Needs a ParticleSystemMult on the same object. Radius and force scale with it, so
+			// multiplier 2 gives r = 20 and force 40.
+			float m_Multiplier = GetComponent<ParticleSystemMult>().multiplier;
+            float r = 10*m_Multiplier;
+
+			var cols = Physics.OverlapSphere(transform.position, r);
+			var rigidbodies = new List<Rigidbody>();
+			foreach (var col in cols)
+			{
+				// A body with several colliders is collected once, so it gets one impulse.
+				if(col.attachedRigidbody != null && !rigidbodies.Contains(col.attachedRigidbody))
+					rigidbodies.Add(col.attachedRigidbody);
+            }
+			foreach (var rb in rigidbodies)
+			{
+				rb.AddExplosionForce(explosionForce*m_Multiplier, transform.position, r, 0.1f*m_Multiplier, ForceMode.Impulse);
+			}
+        }
+    }
+}
