@@ -1,20 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Ordered stages of play.
-/// </summary>
-public enum LevelStatus{
-	splash,
-	firstFight,
-	firstFightDone,
-	secondFight,
-	secondFightDone,
-    thirdFight,
-    gameOver
-
-}
-
 public enum gameMode {
 		splash,
 		play
