@@ -10,6 +10,7 @@ public static class Game {
 		Scene.Build();
 		Program play = new Program();
 		play.Do("click start");
+		play.Do("wait 0.02");
 		return play;
 	}
 
@@ -20,5 +21,16 @@ public static class Game {
 
 	public static T[] All<T>() where T : Object {
 		return Object.FindObjectsOfType<T>();
+	}
+}
+
+public static class Enemies {
+	// A bat from the first fight's Kick spawner, put at the given ground point.
+	public static enemy Put(float x, float z) {
+		spawnerController spawner = System.Array.Find(Game.All<spawnerController>(), s => s.transform.parent.gameObject.name == "SectionLead_Kick");
+		spawner.Spawn();
+		enemy e = enemy.enemies[enemy.enemies.Count - 1];
+		e.transform.position = new Vector3(x, 0f, z);
+		return e;
 	}
 }
