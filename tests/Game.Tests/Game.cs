@@ -25,9 +25,10 @@ public static class Game {
 }
 
 public static class Enemies {
-	// A bat from the first fight's Kick spawner, put at the given ground point.
-	public static enemy Put(float x, float z) {
-		spawnerController spawner = System.Array.Find(Game.All<spawnerController>(), s => s.transform.parent.gameObject.name == "SectionLead_Kick");
+	// An enemy from a first-fight spawner (Kick: bat, Clap: spider, HiHat: incher), put at the
+	// given ground point.
+	public static enemy Put(float x, float z, string lead = "SectionLead_Kick") {
+		spawnerController spawner = System.Array.Find(Game.All<spawnerController>(), s => s.transform.parent.gameObject.name == lead);
 		spawner.Spawn();
 		enemy e = enemy.enemies[enemy.enemies.Count - 1];
 		e.transform.position = new Vector3(x, 0f, z);
