@@ -67,7 +67,7 @@ namespace UnityEngine {
 			return value;
 		}
 
-		// Destruction takes effect at the end of the frame.
+		// A game object (the only kind the scripts destroy) goes at the end of the frame.
 		public static void Destroy(Object o) {
 			if (o is GameObject)
 				Engine.destroyQueue.Add((GameObject)o);
