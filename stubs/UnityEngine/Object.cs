@@ -94,7 +94,6 @@ namespace UnityEngine {
 			this.name = name;
 			transform = new Transform();
 			Attach(transform);
-			Engine.objects.Add(this);
 		}
 
 		public Transform transform { get; private set; }

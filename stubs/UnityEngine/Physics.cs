@@ -92,21 +92,13 @@ namespace UnityEngine {
 	public static class Physics {
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static List<T> Live<T>() where T : Component {
-			var live = new List<T>();
-			foreach (Component c in Engine.components)
-				if (c is T && !c.destroyed && c.gameObject.activeInHierarchy)
-					live.Add((T)c);
-			return live;
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0) {
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
 			if (d == Vector3.zero)
 				return false;
 			bool found = false;
-			foreach (Collider c in Live<Collider>()) {
+			foreach (Collider c in Object.FindObjectsOfType<Collider>()) {
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Cast(origin, d, out float t) || t > maxDistance)
 					continue;
 				if (!found || t < hitInfo.distance) {
@@ -118,7 +110,7 @@ namespace UnityEngine {
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
-			return Live<Collider>().FindAll(c => c.Overlaps(position, radius)).ToArray();
+			return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.Overlaps(position, radius));
 		}
 
 		static bool Overlap(Collider a, Collider b) {
@@ -130,12 +122,12 @@ namespace UnityEngine {
 		}
 
 		internal static void Step() {
-			foreach (Rigidbody rb in Live<Rigidbody>()) {
+			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) {
 				if (rb.useGravity)
 					rb.velocity += new Vector3(0f, -9.81f, 0f) * Engine.step;
 				rb.transform.position += rb.velocity * Engine.step;
 			}
-			List<Collider> live = Live<Collider>();
+			Collider[] live = Object.FindObjectsOfType<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
 			var events = new List<(Collider, Collider, string)>();
 			foreach (Collider a in live) {
