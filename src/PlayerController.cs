@@ -100,9 +100,9 @@ public class PlayerController : MonoBehaviour {
 
                 //Update rotation
                 float rotation = yRotate;
-                // The heading changes only when both axes are non-zero, so yRotate otherwise keeps
-                // the last angle. For example, x = 1 and z = 1 gives Atan2(1, 1) = 45 degrees.
-                if ((xAx != 0) && (zAx != 0)) {
+                // The heading changes when either axis is non-zero, so yRotate keeps the last
+                // angle only when both are zero. For example, x = 1 and z = 1 gives Atan2(1, 1) = 45 degrees.
+                if ((xAx != 0) || (zAx != 0)) {
                         rotation = Mathf.Rad2Deg * Mathf.Atan2(xAx, zAx);
                 }
 

@@ -150,6 +150,10 @@ public class _Maestro : MonoBehaviour {
 		currentLoop = 0;
 		currentBeat = 1;
 		loopIteration = 0;
+		//If the first loop's total is zero, it too will never end
+		if (totalLoopIters[0] == 0){
+			totalLoopIters[0] = 1000;
+		}
 	}
 
 	// Update is called once per frame

@@ -26,14 +26,16 @@ public class DriveTests {
 	}
 
 	[Fact]
-	public void TheHeadingChangesOnlyWhenBothAxesAreSet() {
+	public void TheHeadingFollowsEitherAxisAndStaysWhenBothAreLetGo() {
 		Program play = Game.Started();
 		play.Run("axis Horizontal -1", "axis Vertical -1", "wait 0.1");
 		Assert.Equal(225f, PlayerController.S.transform.eulerAngles.y, 2);
 		play.Run("axis Vertical 0", "wait 0.5");
-		Assert.Equal(225f, PlayerController.S.transform.eulerAngles.y, 2);
-		play.Run("axis Horizontal 0", "axis Vertical 1", "wait 0.5");
-		Assert.Equal(225f, PlayerController.S.transform.eulerAngles.y, 2);
+		Assert.Equal(270f, PlayerController.S.transform.eulerAngles.y, 2);
+		play.Run("axis Horizontal 0", "wait 0.5");
+		Assert.Equal(270f, PlayerController.S.transform.eulerAngles.y, 2);
+		play.Run("axis Vertical 1", "wait 0.5");
+		Assert.Equal(0f, PlayerController.S.transform.eulerAngles.y, 2);
 	}
 
 	[Fact]

@@ -55,12 +55,14 @@ public class ConductorTests {
 	}
 
 	[Fact]
-	public void ALaterLoopOfCountZeroPlaysOn() {
+	public void ALoopOfCountZeroPlaysOnWhetherFirstOrLater() {
 		Program play = Game.Started();
 		Recorder[] leads = Conduct(play, 2, "240", "loop 1", Row(0, 1), "loop 0", Row(1, 1));
+		Recorder first = Conduct(play, 1, "240", "loop 0", Row(0, 1))[0];
 		play.Run("wait 10");
 		Assert.Single(leads[0].calls);
 		Assert.InRange(leads[1].calls.Count, 8, 10);
+		Assert.InRange(first.calls.Count, 8, 10);
 	}
 
 	[Fact]
