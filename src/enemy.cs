@@ -79,7 +79,7 @@ public class enemy : MonoBehaviour {
 
 
 			// Both counts track the list size so they stay in step with removeEnemy.
-			totalEnemies = (float)enemies.Count;
+			totalEnemies = enemies.Count;
 			TOTALENEMIES = totalEnemies;
 
 			//Hand make them follow the rules
@@ -224,8 +224,7 @@ public class enemy : MonoBehaviour {
 			sum += e.transform.position;
 		}
 		// Callers must pass a non-empty list, or the result is NaN.
-		Vector3 ave = sum / someBoids.Count;
-		return ave;
+		return sum / someBoids.Count;
 	}
 
 	//This gets the velocity between a list of enemies
@@ -234,8 +233,7 @@ public class enemy : MonoBehaviour {
 		foreach(enemy e in someEnemies){
 			sum += e.velocity;
 		}
-		Vector3 ave = sum / someEnemies.Count;
-		return ave;
+		return sum / someEnemies.Count;
 	}
 
 	protected void removeEnemy (enemy e){

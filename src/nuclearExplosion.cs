@@ -36,9 +36,6 @@ public class nuclearExplosion : MonoBehaviour {
             Vector3 v = spawner.transform.position-transform.position;
             if (v.magnitude < range)
             {
-                Vector3 position = transform.position;
-                position.y = 0;
-                
                 spawner.GetComponent<spawnerController>().NukeHit();
             }
         }

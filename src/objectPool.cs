@@ -48,14 +48,14 @@ public class objectPool : MonoBehaviour {
 	/// </summary>
 	void InitiateObjectPool (){
 		for (int i=0; i < enemyDeathFXAmount; i++) {
-			go = Instantiate (enemyDeathFX)as GameObject;
+			go = Instantiate (enemyDeathFX);
 			go.transform.parent = transform;
 			go.SetActive (false);
 			enemyDeath.Add (go);
 		}
 
         for (int i=0; i < fireDeathFXAmount; i++) {
-            go = Instantiate(fireDeathFX)as GameObject;
+            go = Instantiate(fireDeathFX);
             go.transform.parent = transform;
             go.SetActive(false);
             fireDeath.Add(go);
@@ -63,7 +63,7 @@ public class objectPool : MonoBehaviour {
 
 
 		for (int i=0; i < bloodSprayFXAmount; i++) {
-			go = Instantiate (bloodSprayFX)as GameObject;
+			go = Instantiate (bloodSprayFX);
 			go.transform.parent = transform;
 			go.SetActive (false);
 			bloodSpray.Add (go);
@@ -71,7 +71,7 @@ public class objectPool : MonoBehaviour {
 
         for(int i = 0; i < bulletAmount; i++)
         {
-            go = Instantiate(bullet)as GameObject;
+            go = Instantiate(bullet);
             go.transform.parent = transform;
             go.SetActive(false);
             bullets.Add(go);
@@ -90,7 +90,7 @@ public class objectPool : MonoBehaviour {
 			}
 		}
 
-		go = Instantiate(enemyDeathFX)as GameObject;
+		go = Instantiate(enemyDeathFX);
 		go.transform.parent = transform;
 		enemyDeath.Add (go);
 		return go;
@@ -105,7 +105,7 @@ public class objectPool : MonoBehaviour {
             }
         }
 
-        go = Instantiate(fireDeathFX)as GameObject;
+        go = Instantiate(fireDeathFX);
         go.transform.parent = transform;
         fireDeath.Add (go);
         return go;
@@ -119,7 +119,7 @@ public class objectPool : MonoBehaviour {
 			}
 		}
 
-		go = Instantiate(bloodSprayFX)as GameObject;
+		go = Instantiate(bloodSprayFX);
 		go.transform.parent = transform;
 		bloodSpray.Add (go);
 		return go;
@@ -133,7 +133,7 @@ public class objectPool : MonoBehaviour {
                 }
             }
 
-            go = Instantiate(bullet)as GameObject;
+            go = Instantiate(bullet);
             go.transform.parent = transform;
             bullets.Add (go);
         return go;

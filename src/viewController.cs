@@ -116,9 +116,9 @@ public class viewController : MonoBehaviour {
     }
 
 	void setupPlayer(){
-		player = Instantiate (thePlayer) as GameObject;
+		player = Instantiate (thePlayer);
 		player.transform.position = checkpoint;
-		gun = Instantiate (theGun) as GameObject;
+		gun = Instantiate (theGun);
 		gun.transform.position = checkpoint + new Vector3(0,0.7f,0f);
 		
 	}
