@@ -58,7 +58,7 @@ public class PlayerController : MonoBehaviour {
                 nukeTimer = Time.time;
                 nukeSliderVal = 0;
                 currentFuel = maxFuel;
-                tankMat.color = new Color(0f, 0.09803922f, 0.29411766f);
+                tankMat.color = new Color(0f, 25f/255f, 75f/255f);
                 // tankCol is read after the colour is set, so hit flashes always fade back to this
                 // colour.
                 tankCol = tankMat.color;

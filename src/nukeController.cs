@@ -23,10 +23,10 @@ public class nukeController : MonoBehaviour {
         theDirection.y = 0;
         float distance = theDirection.magnitude;
         theDirection = theDirection.normalized;
-        theDirection.y = Mathf.Tan(angle*Mathf.PI/180);
+        theDirection.y = Mathf.Tan(angle*Mathf.Deg2Rad);
         // Flat-ground range formula v = sqrt(g·d / sin 2θ). Example: d = 10, θ = 50° gives sin
         // 100° ≈ 0.985, so v ≈ sqrt(98 / 0.985) ≈ 9.97.
-        speed = Mathf.Sqrt((9.8f * distance)/(2 * Mathf.Sin(angle*Mathf.PI/180)*Mathf.Cos(angle*Mathf.PI/180)));
+        speed = Mathf.Sqrt((9.8f * distance)/(2 * Mathf.Sin(angle*Mathf.Deg2Rad)*Mathf.Cos(angle*Mathf.Deg2Rad)));
         thisNuke = GetComponent<Rigidbody>();
         thisNuke.velocity = theDirection.normalized * speed;
     }

@@ -93,8 +93,8 @@ public class viewController : MonoBehaviour {
             gameCamTarget = Vector3.zero;
             // Moves the camera 7.5 units in the aim direction at height 20. Each step moves it
             // only 0.5% of the way toward the target, so it drifts smoothly.
-            gameCamTarget.x = Mathf.Sin(playerAngle.y*Mathf.PI/180)*7.5f;
-            gameCamTarget.z = Mathf.Cos(playerAngle.y*Mathf.PI/180)*7.5f;
+            gameCamTarget.x = Mathf.Sin(playerAngle.y*Mathf.Deg2Rad)*7.5f;
+            gameCamTarget.z = Mathf.Cos(playerAngle.y*Mathf.Deg2Rad)*7.5f;
             gameCamTarget.y = 20;
             gameCamNewLoc = Vector3.Lerp(gameCamTarget, gameCamCurrentCenter, 0.995f);
             gameCamCurrentCenter = gameCamNewLoc;
