@@ -96,7 +96,7 @@ public class _Maestro : MonoBehaviour {
 		bpm = float.Parse(currLine);
 
 		//A second index for the loop number
-		int loopt = 0;
+		int loopIndex = 0;
 
 		//GRAB ALL VALUES
 		while ((currLine = reader.ReadLine()) != null){
@@ -107,18 +107,18 @@ public class _Maestro : MonoBehaviour {
 			//If the first index is "loop", we start a new loop
 			if (infoOnLine[0] == "loop"){
 				//Grab the second info which is the number of times this loop iterates
-				totalLoopIters[loopt] = int.Parse(infoOnLine[1]);
+				totalLoopIters[loopIndex] = int.Parse(infoOnLine[1]);
 
 			}
 
 			//Create a 2d array of the number of instuments in each loop
-			loopLibrary[loopt] = new int[instrumentsPerLoop[loopt]][];
+			loopLibrary[loopIndex] = new int[instrumentsPerLoop[loopIndex]][];
 
 			//Create a second array that holds the data for each instrument per loop
-			for(int k = 0; k < instrumentsPerLoop[loopt]; k ++){
+			for(int k = 0; k < instrumentsPerLoop[loopIndex]; k ++){
 
 				//Create the second array to hold all song data
-				loopLibrary[loopt][k] = new int[17];
+				loopLibrary[loopIndex][k] = new int[17];
 
 				//Read the new line
 				currLine = reader.ReadLine();
@@ -131,13 +131,13 @@ public class _Maestro : MonoBehaviour {
 					// Index 0 is the section index into sections; indices 1 to 16 are the step
 					// flags, where 1 means play on that step. A row with fewer than 17 tokens
 					// throws.
-					loopLibrary [loopt] [k] [i] = int.Parse(infoOnLine [i]);
+					loopLibrary [loopIndex] [k] [i] = int.Parse(infoOnLine [i]);
 				}
 
 			}
 
 			//Iterate the loop number index
-			loopt ++;
+			loopIndex ++;
 		}
 
 		//Find the time between beats

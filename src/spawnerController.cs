@@ -30,7 +30,7 @@ public class spawnerController : MonoBehaviour {
     /// <summary>
     /// Each bomb hit removes this much health; a bullet removes 1.
     /// </summary>
-    int nukeHealth = 10;
+    int nukeDamage = 10;
     float healthBarOffset = 0.3f;
 
     public float lerpMod = 0.2f;
@@ -106,7 +106,7 @@ public class spawnerController : MonoBehaviour {
                 thisEnemyCanvas.transform.position = transform.position;
                 thisEnemyCanvas.transform.position += new Vector3(0f,2.5f,0f);
             }
-            health -= nukeHealth;
+            health -= nukeDamage;
             healthBar.value = health;
         }
     }

@@ -17,8 +17,8 @@ namespace UnityStandardAssets.Effects
             yield return null;
 			// Needs a ParticleSystemMult on the same object. Radius and force scale with it, so
 			// multiplier 2 gives r = 20 and force 40.
-			float m_Multiplier = GetComponent<ParticleSystemMult>().multiplier;
-            float r = 10*m_Multiplier;
+			float multiplier = GetComponent<ParticleSystemMult>().multiplier;
+            float r = 10*multiplier;
 
 			var cols = Physics.OverlapSphere(transform.position, r);
 			var rigidbodies = new List<Rigidbody>();
@@ -30,7 +30,7 @@ namespace UnityStandardAssets.Effects
             }
 			foreach (var rb in rigidbodies)
 			{
-				rb.AddExplosionForce(explosionForce*m_Multiplier, transform.position, r, 0.1f*m_Multiplier, ForceMode.Impulse);
+				rb.AddExplosionForce(explosionForce*multiplier, transform.position, r, 0.1f*multiplier, ForceMode.Impulse);
 			}
         }
     }
